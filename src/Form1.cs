@@ -37,11 +37,12 @@ namespace LorbeNex
             {
                 return;
             }
-            apiClient = new ("https://backend.example/", "YOUR_API_KEY");
+            apiClient = new (Environment.GetEnvironmentVariable("BACKEND_API_URL") ?? "https://backend.example/", Environment.GetEnvironmentVariable("BACKEND_API_KEY") ?? "YOUR_API_KEY");
             var userInfo = apiClient.GetInfoOfAuthenticatedUser();
             var tokenGenerator = new JwtTokenGenerator();
             var secretKey = tokenGenerator.GenerateJwtToken(userInfo);
-            wsClient = new SocketIO("http://203.0.113.10:3000/conversations?token=" + secretKey);
+            wsClient = new SocketIO((Environment.GetEnvironmentVariable("CONVERSATIONS_URL") ?? "http://203.0.113.10:3000") + "/conversations?token=" + secretKey);
+            wsClient.Options.Query = new Dictionary<string, string> { ["token"] = secretKey };
 
             wsClient.OnConnected += async (s, o) => {
                 await wsClient.EmitAsync("joinConversationRoom", "41");
