@@ -33,9 +33,9 @@ namespace NAudio.CoreAudioApi
     {
         public MMDeviceCollection EnumerateAudioEndPoints(DataFlow dataFlow, DeviceState stateMask)
         {
-            var folder = System.IO.Path.Combine(Environment.GetEnvironmentVariable("STUB_AUDIO_DEVICES") ?? "",
-                dataFlow == DataFlow.Render ? "render" : "capture");
-            var files = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.wav").OrderBy(f => f) : Enumerable.Empty<string>();
+            var root = Environment.GetEnvironmentVariable("STUB_AUDIO_DEVICES");
+            var folder = System.IO.Path.Combine(root ?? "", dataFlow == DataFlow.Render ? "render" : "capture");
+            var files = root != null && Directory.Exists(folder) ? Directory.GetFiles(folder, "*.wav").OrderBy(f => f) : Enumerable.Empty<string>();
             return new MMDeviceCollection(files.Select(f => new MMDevice(f)));
         }
     }
