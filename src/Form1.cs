@@ -37,6 +37,7 @@ namespace LorbeNex
             {
                 return;
             }
+            StopButton_Click(sender, e);
             apiClient = new (Environment.GetEnvironmentVariable("BACKEND_API_URL") ?? "https://backend.example/", Environment.GetEnvironmentVariable("BACKEND_API_KEY") ?? "YOUR_API_KEY");
             var userInfo = apiClient.GetInfoOfAuthenticatedUser();
             var tokenGenerator = new JwtTokenGenerator();
@@ -45,7 +46,7 @@ namespace LorbeNex
             wsClient.Options.Query = new Dictionary<string, string> { ["token"] = secretKey };
 
             wsClient.OnConnected += async (s, o) => {
-                await wsClient.EmitAsync("joinConversationRoom", "41");
+                await wsClient.EmitAsync("joinConversationRoom", userInfo.user.current_meeting_id.GetValueOrDefault().ToString());
             };
 
             await wsClient.ConnectAsync();
@@ -55,7 +56,7 @@ namespace LorbeNex
 
             captureOutput = new WasapiLoopbackCapture(outputDevice);
             captureOutput.DataAvailable += (s, args) => {
-                SendAudioDataToWebSocket(userInfo.user.current_meeting_id.GetValueOrDefault(), args.Buffer);
+                SendAudioDataToWebSocket(userInfo.user.current_meeting_id.GetValueOrDefault(), args.Buffer.Take(args.BytesRecorded).ToArray());
             };
             captureOutput.RecordingStopped += (s, args) => { };
             captureOutput.StartRecording();
@@ -64,7 +65,9 @@ namespace LorbeNex
         private void StopButton_Click(object sender, EventArgs e)
         {
             captureOutput?.StopRecording();
+            captureOutput?.Dispose();
             wsClient?.Dispose();
+            wsClient = null;
         }
         private void LoadDevicesOutput()
         {

@@ -52,7 +52,7 @@ public class Form1Tests : IDisposable
 
     private byte[] WriteDevice(string flow, string name, int seconds)
     {
-        var data = new byte[16000 * seconds];
+        var data = new byte[16000 * seconds + 800];
         new Random(seconds).NextBytes(data);
         using (var writer = new WaveFileWriter(Path.Combine(folder, "devices", flow, name + ".wav"), new WaveFormat(8000, 16, 1)))
             writer.Write(data, 0, data.Length);
@@ -108,7 +108,7 @@ public class Form1Tests : IDisposable
         var data = StartWithDevices(1);
         Assert.True(WaitFor(() => Received() == data.Length));
         Assert.Equal(data, File.ReadAllBytes(Path.Combine(folder, "received", "12.raw")));
-        Assert.Contains("user 7 joined room 41", serverLog);
+        Assert.Contains("user 7 joined room 12", serverLog);
     }
 
     [Fact]
@@ -117,11 +117,23 @@ public class Form1Tests : IDisposable
         var data = StartWithDevices(5);
         Assert.True(WaitFor(() => Received() > 0));
         Control<Button>("StopButton").PerformClick();
+        Control<Button>("StopButton").PerformClick();
         WaitFor(() => false, 500);
         var stoppedAt = Received();
         WaitFor(() => false, 500);
         Assert.Equal(stoppedAt, Received());
         Assert.True(stoppedAt < data.Length);
+    }
+
+    [Fact]
+    public void StartAgainRestartsTheStream()
+    {
+        var data = StartWithDevices(2);
+        Assert.True(WaitFor(() => Received() > 0));
+        Control<Button>("StartButton").PerformClick();
+        WaitFor(() => false, 4000);
+        var received = File.ReadAllBytes(Path.Combine(folder, "received", "12.raw"));
+        Assert.Equal(data, received.Skip(received.Length - data.Length));
     }
 
     [Fact]

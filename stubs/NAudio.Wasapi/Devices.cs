@@ -1,7 +1,7 @@
 // Stand-in for Windows' audio endpoints (WASAPI), which this machine lacks.
 // A device is a .wav file under the folder that STUB_AUDIO_DEVICES names:
 // render/*.wav are the output devices, capture/*.wav the input devices.
-// Capturing a device delivers its file's PCM data in chunks of about 100 ms, each once its time has passed.
+// Capturing a device delivers its file's PCM data in chunks of about 100 ms through one reused buffer, each once its time has passed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,10 +43,11 @@ namespace NAudio.CoreAudioApi
 
 namespace NAudio.Wave
 {
-    public class WasapiCapture
+    public class WasapiCapture : IDisposable
     {
         private readonly MMDevice device;
         private volatile bool stopRequested;
+        private Thread thread;
 
         public WasapiCapture(MMDevice captureDevice) { device = captureDevice; }
 
@@ -57,10 +58,12 @@ namespace NAudio.Wave
         public void StartRecording()
         {
             stopRequested = false;
-            new Thread(Record) { IsBackground = true }.Start();
+            (thread = new Thread(Record) { IsBackground = true }).Start();
         }
 
         public void StopRecording() { stopRequested = true; }
+
+        public void Dispose() { StopRecording(); thread?.Join(); }
 
         private void Record()
         {
@@ -72,7 +75,7 @@ namespace NAudio.Wave
                 while (!stopRequested && (read = reader.Read(chunk, 0, chunk.Length)) > 0)
                 {
                     Thread.Sleep(read * 1000 / format.AverageBytesPerSecond);
-                    DataAvailable?.Invoke(this, new WaveInEventArgs(chunk.Take(read).ToArray(), read));
+                    DataAvailable?.Invoke(this, new WaveInEventArgs(chunk, read));
                 }
             }
             RecordingStopped?.Invoke(this, new StoppedEventArgs());
