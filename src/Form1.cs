@@ -41,9 +41,9 @@ namespace LorbeNex
             apiClient = new (Environment.GetEnvironmentVariable("BACKEND_API_URL") ?? "https://backend.example/", Environment.GetEnvironmentVariable("BACKEND_API_KEY") ?? "YOUR_API_KEY");
             var userInfo = apiClient.GetInfoOfAuthenticatedUser();
             var tokenGenerator = new JwtTokenGenerator();
-            var secretKey = tokenGenerator.GenerateJwtToken(userInfo);
-            wsClient = new SocketIO((Environment.GetEnvironmentVariable("CONVERSATIONS_URL") ?? "http://203.0.113.10:3000") + "/conversations?token=" + secretKey);
-            wsClient.Options.Query = new Dictionary<string, string> { ["token"] = secretKey };
+            var jwtToken = tokenGenerator.GenerateJwtToken(userInfo);
+            wsClient = new SocketIO((Environment.GetEnvironmentVariable("CONVERSATIONS_URL") ?? "http://203.0.113.10:3000") + "/conversations?token=" + jwtToken);
+            wsClient.Options.Query = new Dictionary<string, string> { ["token"] = jwtToken };
 
             wsClient.OnConnected += async (s, o) => {
                 await wsClient.EmitAsync("joinConversationRoom", userInfo.user.current_meeting_id.GetValueOrDefault().ToString());
