@@ -52,7 +52,6 @@ namespace LorbeNex
             await wsClient.ConnectAsync();
 
             MMDevice outputDevice = (MMDevice)OutputDeviceComboBox.SelectedItem;
-            _ = (MMDevice)InputDeviceComboBox.SelectedItem;
 
             captureOutput = new WasapiLoopbackCapture(outputDevice);
             captureOutput.DataAvailable += (s, args) => {
