@@ -72,7 +72,7 @@ namespace LorbeNex
         {
             var enumerator = new MMDeviceEnumerator();
 
-            // █  Vyčtení výstupních zařízení
+            // Vyčtení výstupních zařízení
             var allDevices = enumerator.EnumerateAudioEndPoints(DataFlow.Render, DeviceState.Active);
 
             OutputDeviceComboBox.Items.AddRange(allDevices.ToArray());
@@ -84,7 +84,7 @@ namespace LorbeNex
         {
             var enumerator = new MMDeviceEnumerator();
 
-            // █  Vyčtení vstupních zařízení
+            // Vyčtení vstupních zařízení
             var allDevices = enumerator.EnumerateAudioEndPoints(DataFlow.Capture, DeviceState.Active);
 
             InputDeviceComboBox.Items.AddRange(allDevices.ToArray());
